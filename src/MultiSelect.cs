@@ -167,7 +167,17 @@ public class MultiSelect : MonoBehaviour {
 
     public void ShowGameOver()
     {
-        
+        gameContainer.SetActive(false);
+
+        endGameContainer.SetActive(true);
+        if (isHelp)
+        {
+            helpContainer.SetActive(false);
+        }
+        if (isSelect)
+        {
+            selectItemContainer.SetActive(false);
+        }
     }
 
     public void Load ()

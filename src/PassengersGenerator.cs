@@ -15,9 +15,9 @@ public class PassengersGenerator : MonoBehaviour {
     {
         foreach (var point in spawnPoints)
         {
-            // Random.Range with ints excludes 100, so a chance of 100 always spawns and 0 spawns
-            // about one time in a hundred.
-            if (itemChance >= Random.Range(0, 100))
+            // Random.Range with ints excludes 100, so a chance of 100 always spawns and 0 never
+            // does.
+            if (itemChance > Random.Range(0, 100))
             {
                 point.SpawnItem();
             }

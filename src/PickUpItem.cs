@@ -13,7 +13,7 @@ public class PickUpItem : MonoBehaviour {
     public string tagForPickUpItems;
     public float speed;
 
-    private Vector3 direction;
+    private Vector3 direction = Vector3.up;
     public bool isBillBoard = false;
     public bool isRotate = false;
     public bool isMoved = false;
@@ -56,8 +56,7 @@ public class PickUpItem : MonoBehaviour {
         }
         else
         {
-            // Bobs between heights 1.3 and 1.8 in world space; direction is zero until the first
-            // bound is crossed.
+            // Bobs between heights 1.3 and 1.8 in world space, rising first.
             if (isMoved)
             {
                 if (transform.position.y <= 1.3)

@@ -227,6 +227,22 @@ public class Upgrade
     }
 }
 
+/// <summary>
+/// Simple levels are bought one after another; CustomLvl categories use the selectable button.
+/// </summary>
+public enum UpgradeLvlUpType
+{
+    Simple,
+    CustomLvl
+}
+
+public enum UpgradeButtonStatus
+{
+    Bought,
+    AvailableForBuy,
+    Locked
+}
+
 [System.Serializable]
 public class ListOfUpgradeButtonLists
 {

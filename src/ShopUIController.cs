@@ -125,7 +125,7 @@ public class ShopUIController : SelectScript
     void ShowShop()
     {
         // Raised by an unlock, so the panel shows and the buttons refresh at once.
-        categoryContainer.SetActive(true);
+        UpdateShopVisibility();
         RepaintUpgradeButtons(true);
     }
 
@@ -157,6 +157,8 @@ public class ShopUIController : SelectScript
 
     public void RepaintUpgradeButtons(bool closeSubmenu = false)
     {
+        // Every choice and purchase ends here, so the level reads the chosen vehicle's levels.
+        GameSettings.UpdateUpgradeLvls();
         // Skipped while the container is hidden; ShowShop repaints once it shows again.
         if (categoryContainer.activeSelf)
         {

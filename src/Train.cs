@@ -43,6 +43,7 @@ public class Train : MonoBehaviour
         if (GS.isStart)
         {
             UpdateSpeedLabel ();
+            UpdateTimerLabel ();
         }
 	}
 

@@ -161,6 +161,7 @@ public class TrainGame : MonoBehaviour
         {
             currentDistance = 0f;
         }
+        ui = GameUIController.Instance;
         if (isOneCarController)
             carController = carDummy.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>();
         // Opens the vehicle chosen in the select screen, or vehicle 0 when GameSettings is absent.
@@ -207,6 +208,9 @@ public class TrainGame : MonoBehaviour
 
             UpdateSpeed();
             UpdateGear();
+            ui.UpdateGearLabel(carGear, carSpeed);
+            ui.UpdateSpeedometer(carSpeed);
+            ui.UpdateDistanceLabel((int)currentDistance);
         }
     }
 
@@ -239,9 +243,8 @@ public class TrainGame : MonoBehaviour
         {
             currentItemIndex = GameSettings.carIndex;
         }
-        isStart = true;
-        // Activates the old player object, then swaps to the chosen model.
-        player.SetActive(true);
+        // Hides the old player object, then swaps to the chosen model. The run starts in Engine.
+        player.SetActive(false);
         player = carModels[currentItemIndex];
         player.SetActive(true);
         car2D[0].transform.parent.gameObject.SetActive(true);
