@@ -128,7 +128,7 @@ public static class Scenes
             var point = station.spawnPoints[i] = Add<PickUpItemsSpawn>("Point" + i, station.gameObject);
             point.manualSpawner = true;
             var item = Add<PickUpItem>(i < 4 ? "Passenger" : "Jerrycan", point.gameObject);
-            item.gameObject.tag = item.name;
+            item.gameObject.tag = item.gameObject.name;
             item.tagForPickUpItems = "Passenger";
             item.tagForFuel = "Jerrycan";
             item.useGlobalVariants = i < 4;
@@ -205,9 +205,7 @@ public static class Scenes
 
     static T Add<T>(string name, GameObject parent = null) where T : Component, new()
     {
-        T component = Node(name, parent).AddComponent<T>();
-        component.name = name;
-        return component;
+        return Node(name, parent).AddComponent<T>();
     }
 
     static GameObject Camera(string name, bool active)

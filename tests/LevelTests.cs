@@ -153,8 +153,11 @@ public class LevelTests : SceneTest
         TrainGame game = Level();
         PassengersGenerator station = game.stations[0].GetComponent<PassengersGenerator>();
         station.SetItemChance(0f);
-        station.SendMessage("OnTriggerEnter", Player());
-        Assert.All(station.spawnPoints, p => Assert.False(p.isSpawn));
+        for (int roll = 0; roll < 100; roll++)
+        {
+            station.SendMessage("OnTriggerEnter", Player());
+            Assert.All(station.spawnPoints, p => Assert.False(p.isSpawn));
+        }
         station.SetItemChance(100f);
         station.SendMessage("OnTriggerEnter", Player());
         Assert.All(station.spawnPoints, p => Assert.True(p.itemModel.activeSelf));
