@@ -22,7 +22,7 @@ public class FogTrigger : MonoBehaviour
 
     /// <summary>
     /// Runs only while isColorChange is set, so a trigger keeps easing fog after the player leaves
-    /// it until density lands within 5% of targetDensity.
+    /// it until the colour arrives and density lands within 5% of targetDensity.
     /// </summary>
     void UpdateFog()
     {
@@ -33,11 +33,11 @@ public class FogTrigger : MonoBehaviour
             // colour closes about 1.7% of the gap per frame and density about 0.56%.
             RenderSettings.fogDensity = Mathf.Lerp(RenderSettings.fogDensity, targetDensity, Time.deltaTime * changeTimeSpeed / 3);
 
-            if (RenderSettings.fogDensity < targetDensity && RenderSettings.fogDensity >= targetDensity * 0.95f)
+            if (RenderSettings.fogColor == fogColor && RenderSettings.fogDensity < targetDensity && RenderSettings.fogDensity >= targetDensity * 0.95f)
             {
                 isColorChange = false;
             }
-            else if (RenderSettings.fogDensity > targetDensity && RenderSettings.fogDensity <= targetDensity * 1.05f)
+            else if (RenderSettings.fogColor == fogColor && RenderSettings.fogDensity > targetDensity && RenderSettings.fogDensity <= targetDensity * 1.05f)
             {
                 isColorChange = false;
             }

@@ -44,6 +44,13 @@ namespace UnityEngine
             t = Mathf.Clamp(t, 0f, 1f);
             return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
         }
+        /// <summary>Equal when the channels differ by a squared distance under 1e-10, as float easing ends.</summary>
+        public static bool operator ==(Color x, Color y)
+        {
+            float r = x.r - y.r, g = x.g - y.g, b = x.b - y.b, a = x.a - y.a;
+            return r * r + g * g + b * b + a * a < 1e-10f;
+        }
+        public static bool operator !=(Color x, Color y) => !(x == y);
     }
 
     public static class Mathf
