@@ -143,8 +143,8 @@ public class TrainGame : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on while driving.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on while driving.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Everything stays frozen until Open restarts time.
         Time.timeScale = 0f;
     }
