@@ -31,7 +31,7 @@ public class PickUpItem : MonoBehaviour {
         }
 
         // variants must not be empty, or Random.Range returns 0 and indexing fails.
-        renderer.sprite = variants[UnityEngine.Random.Range(0, variants.Length)];
+        renderer.sprite = variants[Random.Range(0, variants.Length)];
 	}
 	
     void Update()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets.Utility;
+using UnityStandardAssets.Vehicles.Car;
 
 /// <summary>
 /// Chooses which UI roots SwitchUI shows; Both flips them on every call instead of fixing one.
@@ -28,7 +29,7 @@ public class TrainGame : MonoBehaviour
 
     public bool isCollectedItem;
 
-    public UnityStandardAssets.Vehicles.Car.CarController carController;
+    public CarController carController;
 
     public bool isOneCarController;
 
@@ -163,7 +164,7 @@ public class TrainGame : MonoBehaviour
         }
         ui = GameUIController.Instance;
         if (isOneCarController)
-            carController = carDummy.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>();
+            carController = carDummy.GetComponent<CarController>();
         // Opens the vehicle chosen in the select screen, or vehicle 0 when GameSettings is absent.
         Open(0);
     }
@@ -254,7 +255,7 @@ public class TrainGame : MonoBehaviour
         Train.Instance.speedlabel = car2D[currentItemIndex].GetComponent<CarItem>().GetSpeedLabel();
 
         if (!isOneCarController)
-            carController = player.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>();
+            carController = player.GetComponent<CarController>();
         // Base top speed per vehicle; ApplyUpgrades then scales it.
         carController.MaxSpeed = itemsSpeed[currentItemIndex];
 
@@ -341,7 +342,7 @@ public class TrainGame : MonoBehaviour
 
     private void UpdateGear()
     {
-        carGear = carController.GetComponent<UnityStandardAssets.Vehicles.Car.CarController>().GearNum;
+        carGear = carController.GearNum;
     }
 
     public void SwitchCamera()
