@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PickUpItem : MonoBehaviour {
 
-    private TrainGame GS;
+    private TrainGame trainGame;
     public bool useGlobalVariants = true;
     public Sprite[] variants;
     public SpriteRenderer renderer;
@@ -23,11 +23,11 @@ public class PickUpItem : MonoBehaviour {
 
 	void Start ()
     {
-        GS = TrainGame.Instance;
+        trainGame = TrainGame.Instance;
         trainScript = Train.Instance;
         if (useGlobalVariants)
         {
-            variants = GS.passangers;
+            variants = trainGame.passangers;
         }
 
         // variants must not be empty, or Random.Range returns 0 and indexing fails.
@@ -36,7 +36,7 @@ public class PickUpItem : MonoBehaviour {
 	
     void Update()
     {
-        if (GS.isStart)
+        if (trainGame.isStart)
         {
             // The camera is looked up lazily, only once the game has started.
             if (mainCamera == null)
@@ -84,7 +84,7 @@ public class PickUpItem : MonoBehaviour {
     /// </summary>
     void OnTriggerStay (Collider col)
     {
-        if (col.CompareTag ("Player") && GS.carSpeed == 0 && trainScript.isDoorOpen)
+        if (col.CompareTag ("Player") && trainGame.carSpeed == 0 && trainScript.isDoorOpen)
         {
             PickItem();
         }
@@ -95,14 +95,14 @@ public class PickUpItem : MonoBehaviour {
         // The object's tag chooses fuel or passenger; anything else only plays the sound.
         if (gameObject.tag == tagForFuel)
         {
-            GS.IncraseFuel ();
+            trainGame.IncraseFuel ();
         }
         else if (gameObject.tag == tagForPickUpItems)
         {
-            GS.IncraseCountPickUpItems ();
+            trainGame.IncraseCountPickUpItems ();
         }
 
-        AudioPlayer.Instance.PlaySound(GS.pickUpItemSound);
+        AudioPlayer.Instance.PlaySound(trainGame.pickUpItemSound);
 
         // Unspawning starts the respawn timer, so the item returns after timeToRespawn seconds
         // unless managed manually.

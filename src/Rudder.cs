@@ -6,31 +6,31 @@ public class Rudder : MonoBehaviour {
 
     public UI2DSprite rudder;
     public float smooth;
-    private TrainGame GS;
+    private TrainGame trainGame;
     private float angle;
 
 	// Use this for initialization
 	void Start () {
-        GS = TrainGame.Instance;
+        trainGame = TrainGame.Instance;
 	}
 	
 	// Update is called once per frame
     void Update()
     {
-        if (GS.is2dMode)
+        if (trainGame.is2dMode)
         {
-            if (GS.isOneCarController)
+            if (trainGame.isOneCarController)
             {
-                if (GS.carDummy.activeSelf)
+                if (trainGame.carDummy.activeSelf)
                 {
-                    Turn(GS.carDummy);
+                    Turn(trainGame.carDummy);
                 }
             }
             else
             {
-                if (GS.player.activeSelf)
+                if (trainGame.player.activeSelf)
                 {
-                    Turn(GS.player);
+                    Turn(trainGame.player);
                 }
             }
         }

@@ -13,7 +13,7 @@ public class Train : MonoBehaviour
     public UILabel speedlabel;
     public UILabel timeLabel;
 
-    private TrainGame GS;
+    private TrainGame trainGame;
     public CarAIControl carAI;
     public CarController car;
 
@@ -35,12 +35,12 @@ public class Train : MonoBehaviour
 
 	void Start ()
     {
-        GS = TrainGame.Instance;
+        trainGame = TrainGame.Instance;
 	}
 
 	void Update ()
     {
-        if (GS.isStart)
+        if (trainGame.isStart)
         {
             UpdateSpeedLabel ();
             UpdateTimerLabel ();
@@ -138,7 +138,7 @@ public class Train : MonoBehaviour
     public void ToggleDoors()
     {
         // Doors can only be toggled at a standstill.
-        if (GS.carSpeed == 0)
+        if (trainGame.carSpeed == 0)
         {
             isDoorOpen = !isDoorOpen;
             // The button shows its on sprite while the doors are closed.

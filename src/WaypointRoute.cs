@@ -24,7 +24,7 @@ public class WaypointRoute : MonoBehaviour
 
     private WaypointCircuit currentCircuit;
 
-    private Traffic gs;
+    private Traffic traffic;
 
     private void Awake()
     {
@@ -34,7 +34,7 @@ public class WaypointRoute : MonoBehaviour
 
     private void Start()
     {
-        gs = Traffic.Instance;
+        traffic = Traffic.Instance;
     }
 
     private void Update()
@@ -72,7 +72,7 @@ public class WaypointRoute : MonoBehaviour
     void SpawnItem()
     {
         Transform p = spawnPoints[Random.Range(0, spawnPoints.Length)];
-        GameObject item = Instantiate(gs.GetRandomBotPrefab(), p.position, p.rotation);
+        GameObject item = Instantiate(traffic.GetRandomBotPrefab(), p.position, p.rotation);
         // Without a WaypointCircuit on this object, the bot keeps whatever route its prefab has.
         if (currentCircuit)
             item.GetComponent<WaypointProgressTracker>().SetCircuit(currentCircuit);
